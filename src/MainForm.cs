@@ -224,7 +224,9 @@ namespace ColorHelper
             }
             // The clipboard is cleared first so only the image format is left on it.
             Clipboard.Clear();
-            Clipboard.SetImage(picImage.Image);
+            // A copy goes on the clipboard, so clearing or replacing the picture later does not
+            // dispose the image that the clipboard still holds.
+            Clipboard.SetImage(picImage.Image.Clone() as Image);
         }
 
         /// <summary>
@@ -274,10 +276,10 @@ namespace ColorHelper
         /// <param name="y">点的纵坐标</param>
         private void ShowRGB(int x, int y)
         {
-            // Only coordinates strictly inside the image update the status bar. Row 0, column 0
-            // and anything past the edge leave the last values shown.
-            if (x > 0 && x < picImage.Image.Width
-                && y > 0 && y < picImage.Image.Height)
+            // Only coordinates inside the image update the status bar. Anything past the edge
+            // leaves the last values shown.
+            if (x >= 0 && x < picImage.Image.Width
+                && y >= 0 && y < picImage.Image.Height)
             {
                 var color = (picImage.Image as Bitmap).GetPixel(x, y);
                 ShowRGB(color);
@@ -453,6 +455,7 @@ namespace ColorHelper
         public MainForm()
         {
             InitializeComponent();
+            toolTip.SetToolTip(picImage, conToolTip);
             // The wheel is hooked on the form because the toolbar text box has no wheel event of
             // its own.
             MouseWheel += MainForm_MouseWheel;
