@@ -20,11 +20,6 @@ namespace ColorHelper.Tests
             return form;
         }
 
-        private static Bitmap Picture(MainForm form)
-        {
-            return (Bitmap)Ui.Get<PictureBox>(form, "picImage").Image;
-        }
-
         private static void Click(MainForm form, MouseButtons button, int x, int y)
         {
             Ui.Call(form, "picImage_MouseClick", form, new MouseEventArgs(button, 1, x, y, 0));
@@ -98,15 +93,15 @@ namespace ColorHelper.Tests
             // 像素 0 与颜色 A 相同，像素 1 相差 3，像素 2 相差 4
             using (var form = StartWith(3, 2, Dark, Color.White))
             {
-                Picture(form).SetPixel(1, 0, Color.FromArgb(12, 12, 12));
-                Picture(form).SetPixel(2, 0, Color.FromArgb(12, 13, 12));
+                Ui.Picture(form).SetPixel(1, 0, Color.FromArgb(12, 12, 12));
+                Ui.Picture(form).SetPixel(2, 0, Color.FromArgb(12, 13, 12));
                 Click(form, MouseButtons.Left, 0, 0);
                 Ui.Set(form, "colorB", Color.Blue);
                 Ui.Get<ToolStripTextBox>(form, "txtDim").Text = "3";
 
                 Ui.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.Control | Keys.Return));
 
-                Bitmap result = Picture(form);
+                Bitmap result = Ui.Picture(form);
                 Assert.Equal(Color.Blue.ToArgb(), result.GetPixel(0, 0).ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), result.GetPixel(1, 0).ToArgb());
                 Assert.Equal(Color.FromArgb(12, 13, 12).ToArgb(), result.GetPixel(2, 0).ToArgb());
@@ -123,22 +118,22 @@ namespace ColorHelper.Tests
         {
             using (var form = StartWith(2, 2, Dark, Color.White))
             {
-                Image opened = Picture(form);
+                Image opened = Ui.Picture(form);
                 Ui.Call(form, "btnReback_Click", form, EventArgs.Empty);
-                Assert.Same(opened, Picture(form));
+                Assert.Same(opened, Ui.Picture(form));
 
                 Click(form, MouseButtons.Left, 0, 0);
                 Ui.Set(form, "colorB", Color.Blue);
                 Ui.Call(form, "btnReplace_Click", form, EventArgs.Empty);
                 Ui.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.Control | Keys.Z));
-                Assert.Equal(Dark.ToArgb(), Picture(form).GetPixel(0, 0).ToArgb());
+                Assert.Equal(Dark.ToArgb(), Ui.Picture(form).GetPixel(0, 0).ToArgb());
                 Ui.Call(form, "btnReback_Click", form, EventArgs.Empty);
-                Assert.Equal(Color.Blue.ToArgb(), Picture(form).GetPixel(0, 0).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Ui.Picture(form).GetPixel(0, 0).ToArgb());
 
                 Ui.Call(form, "mnuClearImage_Click", form, EventArgs.Empty);
-                Assert.Null(Picture(form));
+                Assert.Null(Ui.Picture(form));
                 Ui.Call(form, "btnReback_Click", form, EventArgs.Empty);
-                Assert.Equal(Color.Blue.ToArgb(), Picture(form).GetPixel(0, 0).ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), Ui.Picture(form).GetPixel(0, 0).ToArgb());
             }
         }
 

@@ -32,11 +32,6 @@ namespace ColorHelper.Tests
             return path;
         }
 
-        private static Image Picture(MainForm form)
-        {
-            return Ui.Get<PictureBox>(form, "picImage").Image;
-        }
-
         [Fact]
         public void OpenFileDecodesPngConvertsGifAndRefusesWhatDoesNotDecode()
         {
@@ -47,13 +42,13 @@ namespace ColorHelper.Tests
             using (var form = Ui.Start())
             {
                 Assert.True((bool)Ui.Call(form, "OpenFile", png));
-                Assert.Equal(new Size(4, 3), Picture(form).Size);
-                Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), ((Bitmap)Picture(form)).GetPixel(0, 0).ToArgb());
+                Assert.Equal(new Size(4, 3), Ui.Picture(form).Size);
+                Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), Ui.Picture(form).GetPixel(0, 0).ToArgb());
 
                 Assert.True((bool)Ui.Call(form, "OpenFile", gif));
-                Assert.Equal(PixelFormat.Format32bppArgb, Picture(form).PixelFormat);
-                Assert.Equal(new Size(5, 2), Picture(form).Size);
-                Assert.Equal(Color.Black.ToArgb(), ((Bitmap)Picture(form)).GetPixel(0, 0).ToArgb());
+                Assert.Equal(PixelFormat.Format32bppArgb, Ui.Picture(form).PixelFormat);
+                Assert.Equal(new Size(5, 2), Ui.Picture(form).Size);
+                Assert.Equal(Color.Black.ToArgb(), Ui.Picture(form).GetPixel(0, 0).ToArgb());
 
                 Assert.False((bool)Ui.Call(form, "OpenFile", bad));
             }
@@ -84,14 +79,14 @@ namespace ColorHelper.Tests
             {
                 Clipboard.SetText(second);
                 Ui.Call(form, "btnPaste_Click", form, EventArgs.Empty);
-                Assert.Equal(new Size(6, 5), Picture(form).Size);
+                Assert.Equal(new Size(6, 5), Ui.Picture(form).Size);
 
                 var files = new StringCollection();
                 files.Add(first);
                 files.Add(second);
                 Clipboard.SetFileDropList(files);
                 Ui.Call(form, "MainForm_KeyUp", form, new KeyEventArgs(Keys.Control | Keys.V));
-                Assert.Equal(new Size(4, 3), Picture(form).Size);
+                Assert.Equal(new Size(4, 3), Ui.Picture(form).Size);
             }
         }
     }

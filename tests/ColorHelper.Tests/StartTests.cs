@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
-using ColorHelper;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,6 +23,14 @@ namespace ColorHelper.Tests
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        /// <summary>
+        /// 主界面当前显示的图片
+        /// </summary>
+        public static Bitmap Picture(MainForm form)
+        {
+            return (Bitmap)Get<PictureBox>(form, "picImage").Image;
         }
 
         public static T Get<T>(object target, string name)
