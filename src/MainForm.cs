@@ -98,12 +98,13 @@ namespace ColorHelper
         /// <returns>成功返回true, 失败返回false</returns>
         private bool OpenFile(string fileName)
         {
-            // 通过FileStream载入，防止文件被处理后不能保存
-            var fstream = new System.IO.FileStream(
-                fileName, System.IO.FileMode.Open);
+            System.IO.FileStream fstream = null;
 
             try
             {
+                // 通过FileStream载入，防止文件被处理后不能保存
+                fstream = new System.IO.FileStream(
+                    fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 // GIFs are chosen by file extension only, compared case-insensitively.
                 if (fileName.EndsWith(".gif", StringComparison.CurrentCultureIgnoreCase))
                 {
@@ -116,24 +117,29 @@ namespace ColorHelper
                         var gif = new Bitmap(bp.Width, bp.Height);
                         Graphics graphic = Graphics.FromImage(gif);
                         graphic.DrawImage(bp, 0, 0);
+                        graphic.Dispose();
                         picImage.Image = gif;
                     }
                 }
                 else
                 {
-                    // Formats other than GIF are used exactly as decoded.
-                    picImage.Image = Image.FromStream(fstream);
+                    // Formats other than GIF are used exactly as decoded. The image reads from its
+                    // stream for as long as it lives, so it gets an in-memory copy of the file that
+                    // is never closed.
+                    var mstream = new System.IO.MemoryStream();
+                    fstream.CopyTo(mstream);
+                    picImage.Image = Image.FromStream(mstream);
                 }
             }
             catch
             {
-                // Any decode failure is reported to the caller as false; the caller shows the
-                // message.
+                // Any open or decode failure is reported to the caller as false; the caller shows
+                // the message.
                 return false;
             }
             finally
             {
-                fstream.Close();
+                fstream?.Close();
             }
 
             return true;
@@ -316,6 +322,7 @@ namespace ColorHelper
 
             // The clone is taken before any pixel changes, so Reback can swap it back in. Only one
             // level is kept, and each replace overwrites it.
+            backup?.Dispose();
             backup = picImage.Image.Clone() as Bitmap;
             // The toolbar is disabled while the loop runs so its buttons cannot start another
             // replace or load an image mid-way.
@@ -446,6 +453,7 @@ namespace ColorHelper
             }
 
             g.DrawImage(picImage.Image, rcScaled, rcSource, GraphicsUnit.Pixel);
+            g.Dispose();
             enlargeForm.DrawCoordinateLines();
         }
         #endregion
@@ -588,7 +596,8 @@ namespace ColorHelper
             // Once the pointer leaves the image, the magnifier is blanked rather than left showing
             // the last spot.
             if (enlargeForm != null)
-                picEnlarge.CreateGraphics().Clear(enlargeForm.BackColor);
+                using (Graphics g = picEnlarge.CreateGraphics())
+                    g.Clear(enlargeForm.BackColor);
         }
 
         private void picImage_MouseMove(object sender, MouseEventArgs e)

@@ -51,6 +51,7 @@ namespace ColorHelper.Tests
                 Assert.Equal(Color.Black.ToArgb(), Ui.Picture(form).GetPixel(0, 0).ToArgb());
 
                 Assert.False((bool)Ui.Call(form, "OpenFile", bad));
+                Assert.False((bool)Ui.Call(form, "OpenFile", Path.GetTempPath()));
             }
         }
 
