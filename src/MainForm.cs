@@ -109,7 +109,7 @@ namespace ColorHelper
                 if (fileName.EndsWith(".gif", StringComparison.CurrentCultureIgnoreCase))
                 {
                     // 转换格式为png
-                    using (var bp = Image.FromStream(fstream) as Bitmap)
+                    using (var bp = Image.FromStream(fstream))
                     {
                         // The first frame is drawn onto a new Bitmap in the default 32-bit ARGB
                         // format. The copy no longer depends on the stream or on the GIF's
