@@ -11,11 +11,11 @@ namespace ColorHelper
     /// </summary>
     public class MainForm : Form
     {
-         private const string conToolTip =
+        private const string conToolTip =
             "单击：选择被替换的颜色\r\n" +
             "右击：选择要替换成的颜色\r\n" +
             "双击：复制颜色\r\n" +
-           "Ctrl + Z：撤销";
+            "Ctrl + Z：撤销";
 
         private Bitmap backup;
         /// <summary>
