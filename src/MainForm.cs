@@ -815,8 +815,6 @@ namespace ColorHelper
 
         #region 代码自动生成
 
-        #region Windows 窗体设计器生成的代码
-
         /// <summary>
         /// 清理所有正在使用的资源。
         /// </summary>
@@ -1208,10 +1206,6 @@ namespace ColorHelper
             this.PerformLayout();
 
         }
-
-        #endregion
-
-
 
         #endregion
 
